@@ -215,7 +215,7 @@ public class UpgradeManager : MonoBehaviour {
 			// The bar shifts left by the missing fraction: x = -1 + value/1000. An attack of 400
 			// gives -0.6, which fills 40% of the bar. Range is scaled against 500 instead.
 			clipUpgrade[0].ClipRect = new Rect(-1f + ((float)(localTower.atkPower + Mathf.RoundToInt(((float)curVal) * localTower.AtkPerLevel)) / 1000f), 0, 1, 1);
-			clipUpgrade[1].ClipRect = new Rect(-1f + ((float)(localTower.normalAtk + Mathf.RoundToInt(((float)curVal) * localTower.AtkPerLevel)) / 1000f), 0, 1, 1);
+			clipUpgrade[1].ClipRect = new Rect(-1f + ((float)(localTower.normalAtk + Mathf.RoundToInt(((float)curVal) * localTower.SkillPerLevel)) / 1000f), 0, 1, 1);
 			clipUpgrade[2].ClipRect = new Rect(-1f + ((float)(localTower.atkRange + Mathf.RoundToInt(((float)curVal) * localTower.RangePerLevel)) / 500f), 0, 1, 1);
 			// This previews the bonus after the next level, (curVal+1) times the per-level gain,
 			// rounded. Two upgrades at 12.5 per level give "+38".

@@ -287,6 +287,8 @@ public class JobTests
         Assert.Equal(0, SaveLocalGame._gemGame);
         Assert.Equal(4, SaveLocalGame.arrTowerLevel[0]);
         Assert.Equal("UI_Common__hunshi", Game.Sprite("iconPrice"));
+        Assert.Equal("(+50)", Game.Text("txtUpgradeAtk"));
+        Assert.Equal(-1f + int.Parse(Game.Text("txtCurrentSkill")) / 1000f, Game.Get<tk2dClippedSprite>("barSkill").ClipRect.x, 4);
         Game.Tap("btnUpgradeHero");
         Assert.True(Game.Active("shop"));
         Assert.Equal(4, SaveLocalGame.arrTowerLevel[0]);
