@@ -47,9 +47,9 @@ namespace Spine
     {
         public bool FlipX;
         public bool flipX { get { return FlipX; } set { FlipX = value; } }
-        public int setupPoses;
-        public void SetBonesToSetupPose() { setupPoses++; }
-        public void SetToSetupPose() { setupPoses++; }
+        // Without bones there is no pose to reset.
+        public void SetBonesToSetupPose() { }
+        public void SetToSetupPose() { }
     }
 }
 

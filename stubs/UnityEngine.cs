@@ -88,11 +88,11 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return Engine.First(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+            return Engine.First(g => g.tag == tag && g.activeInHierarchy);
         }
     }
 
@@ -438,6 +438,8 @@ namespace UnityEngine
 
         /// <summary>Live scene objects in creation order: no prefabs, nothing destroyed.</summary>
         public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
+        // The scripts' per-frame lookups scan the live objects without copying them.
+        internal static GameObject First(Func<GameObject, bool> match) { return objects.FirstOrDefault(g => !g.destroyed && match(g)); }
 
         /// <summary>Drops every object, kept ones too, and all timers: a fresh start.</summary>
         public static void Reset()
@@ -469,7 +471,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             clock += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
-            List<MonoBehaviour> running = Behaviours().ToList();
+            List<MonoBehaviour> running = Behaviours();
             foreach (MonoBehaviour b in running)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in running)
@@ -698,7 +700,7 @@ namespace UnityEngine
                 foreach (GameObject o in Tree(child.gameObject)) yield return o;
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours()
+        static List<MonoBehaviour> Behaviours()
         {
             return objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         }
