@@ -21,6 +21,8 @@ public static class Program
             if (Console.IsInputRedirected) Console.WriteLine("> " + line);
             Command(line);
         }
+        // The input has ended: the program closes as the application does.
+        Engine.Quit();
     }
 
     public static void Command(string line)
@@ -37,8 +39,11 @@ public static class Program
                 break;
             case "wait": Engine.Run(float.Parse(name, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "send":
+                // An animation event: it reaches only an object that carries an animation.
                 GameObject receiver = GameObject.Find(name);
                 if (receiver == null) Engine.Print("no active object " + name);
+                else if (receiver.GetComponent<Animator>() == null && receiver.GetComponent<SkeletonAnimation>() == null)
+                    Engine.Print(name + " has no animation");
                 else receiver.SendMessage(words[2], words.Length > 3 ? words[3] : null);
                 break;
             case "enable":

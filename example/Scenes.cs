@@ -95,11 +95,12 @@ public static class Scenes
         map.txtNameHeroBand = Text("txtNameHeroBand", map._inforMap);
         map.txtTypeGame = Text("txtTypeGame", map._inforMap);
         map._bgMap = Go("bgMap", map._inforMap).AddComponent<tk2dSprite>();
-        map.btnQuestion = Go("btnQuestion", map._inforMap);
+        // The scripts switch on only the chosen icon.
+        map.btnQuestion = Go("btnQuestion", map._inforMap, active: false);
         map.arrMapIcon = new GameObject[60];
-        for (int i = 0; i < 60; i++) map.arrMapIcon[i] = Go("mapIcon" + (i + 1), map._inforMap);
+        for (int i = 0; i < 60; i++) map.arrMapIcon[i] = Go("mapIcon" + (i + 1), map._inforMap, active: false);
         map.arrHeroesIcon = new GameObject[heroIndices.Length];
-        for (int i = 0; i < heroIndices.Length; i++) map.arrHeroesIcon[i] = Go("heroIcon" + (i + 1), map._inforMap);
+        for (int i = 0; i < heroIndices.Length; i++) map.arrHeroesIcon[i] = Go("heroIcon" + (i + 1), map._inforMap, active: false);
         map.UIItemTut2 = Button("btnNext", map._inforMap, root, "nextSelectHeroes", 300, -250);
         Button("btnCloseInfor", map._inforMap, root, "closePanels");
 
@@ -131,10 +132,12 @@ public static class Scenes
 
         map.SlotMachine = Go("slotMachine", root, active: false);
         var slot = map.SlotMachine.AddComponent<SlotMachineController>();
+        // The light walks round the 12 slots, so they stand in a ring (radius 150, clockwise from the top).
         slot.arrSlot = new Transform[12];
         for (int i = 0; i < 12; i++)
-            slot.arrSlot[i] = Go("slot" + (i + 1), map.SlotMachine, -275 + 50 * i, 100).transform;
-        slot.slot_light = Go("slotLight", map.SlotMachine, -275, 100);
+            slot.arrSlot[i] = Go("slot" + (i + 1), map.SlotMachine, 150 * (float)System.Math.Sin(i * System.Math.PI / 6),
+                100 + 150 * (float)System.Math.Cos(i * System.Math.PI / 6)).transform;
+        slot.slot_light = Go("slotLight", map.SlotMachine, 0, 250);
         slot.btnPlay = Button("btnDraw", map.SlotMachine, map.SlotMachine, "OnClickDraw").gameObject;
         slot.btnPlay.AddComponent<tk2dSprite>();
         slot.Shop = map.SHOP;
@@ -286,12 +289,15 @@ public static class Scenes
             enemy.effectDie = effectDie;
             enemy.GoldInceament = goldPopup;
         }
-        // One spawn marker per row of the monster table, each at the start of a path.
-        for (int i = 0; i < monsterActions.Length; i++)
+        // A spawn marker per row of the monster table, the rows used again after the last so the 20
+        // lives can run out, each at the start of a path with the Animator whose event spawns it.
+        for (int i = 0; i < 20; i++)
         {
             int path = i % 8 + 1;
-            var marker = Go("spawn" + (i + 1), null, -500, 280 - 70 * (path - 1)).AddComponent<EnemyEffectAppear>();
-            marker.ID = (50001 + i).ToString();
+            GameObject spawn = Go("spawn" + (i + 1), null, -500, 280 - 70 * (path - 1));
+            spawn.AddComponent<Animator>();
+            var marker = spawn.AddComponent<EnemyEffectAppear>();
+            marker.ID = (50001 + i % monsterActions.Length).ToString();
             marker.path = path;
             marker.enemies = enemies;
         }

@@ -77,8 +77,8 @@ public class Enemy : MonoBehaviour
         // healthMax has to be captured after all scaling, or the health bar fraction would be off.
         healthMax = mHp;
         manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<GamePlayManager>();
-        // BackE calls backVerEnemy, whose body is empty, so this timer does not change the enemy's
-        // state.
+        // Seven seconds in, BackE pushes the enemy back toward the previous waypoint at its own
+        // speed for two seconds.
         Invoke("BackE", 7);
     }
     public SkeletonAnimation skeletonAnimation;
@@ -102,7 +102,7 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        if (!GamePlayManager.isGameOver || !GamePlayManager.isWin)
+        if (!GamePlayManager.isGameOver && !GamePlayManager.isWin)
         {
             if (!GamePlayManager.isStop)
             {
@@ -264,6 +264,7 @@ public class Enemy : MonoBehaviour
     }
     public void backVerEnemy(float waitTime)
     {
+        StartCoroutine(backPosVer(waitTime));
     }
     void ScaleEnemy(Vector3 _scale)
     {

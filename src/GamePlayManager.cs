@@ -24,6 +24,9 @@ public class GamePlayManager : MonoBehaviour {
 	public static int countMonsters;
 	public static List<GameObject> arrEnemies = new List<GameObject>();
 
+	static readonly string[] bossMaps = { "400101", "300101", "300301", "300501", "300701", "300901" };
+	static readonly string[] endlessMaps = { "200101", "200102", "200102", "200103" };
+
 	void Awake () {
 		golds = 600;
 		isGameOver = false;
@@ -35,10 +38,16 @@ public class GamePlayManager : MonoBehaviour {
 		countMonsters = 0;
 		arrEnemies = new List<GameObject>();
 
-		// The same map id that SelectMapController.SelectLevel builds: level 7 gives "100701".
+		// The map of the mode being played, by the id the map screen read for it: OpenBoss's and
+		// OpenEndless's by their type, else SelectLevel's, where level 7 gives "100701".
 		string levelSelect = SelectMapController.levelSelected < 10 ? "0" + SelectMapController.levelSelected : "" + SelectMapController.levelSelected;
+		string id = "10" + levelSelect + "01";
+		if (SelectMapController.isBoss)
+			id = bossMaps[SelectMapController.isBossType];
+		else if (SelectMapController.isEndless)
+			id = endlessMaps[SelectMapController.isEndlessType];
 		map = new MapLevel();
-		CSVReader.getInforMap("10" + levelSelect + "01", map);
+		CSVReader.getInforMap(id, map);
 	}
 
 	void Update () {

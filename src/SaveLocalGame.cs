@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the player's progress in statics that every scene reads, on the object tagged Save that is
-/// kept across scenes. saveGame writes it to PlayerPrefs and Awake reads it back, so progress
-/// survives a restart.
+/// kept across scenes. saveGame writes it to PlayerPrefs (when the level map opens and when the
+/// application quits) and Awake reads it back, so progress survives a restart.
 /// </summary>
 public class SaveLocalGame : MonoBehaviour {
 
@@ -64,6 +64,11 @@ public class SaveLocalGame : MonoBehaviour {
 		PlayerPrefs.SetInt("levelUnlock", SelectMapController.levelUnlock);
 		PlayerPrefs.SetInt("levelUnlockHard", SelectMapController.levelUnlockHard);
 		SaveTutorial();
+	}
+
+	// Progress made after the level map saved is kept when the application quits.
+	void OnApplicationQuit () {
+		saveGame();
 	}
 
 	public void SaveTutorial () {

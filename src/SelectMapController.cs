@@ -624,7 +624,7 @@ public class SelectMapController : MonoBehaviour {
 		_selectHeroes.SetActive (false);
 		_inforMap.SetActive (true);
 		if(mapLevel.Type=="0"){
-			txtTypeGame.text = "Standand";
+			txtTypeGame.text = "Standard";
 		}else{
 			txtTypeGame.text = "Time count down";
 		}

@@ -40,7 +40,9 @@ public class Tower : MonoBehaviour {
 	public void UpgradeTower () {
 		currentSkin++;
 		CSVReader.getHero(arrHeroes[type][currentSkin], this);
-		sellPrice += (int)float.Parse(CSVReader.getPriceHero(arrHeroes[type][currentSkin]), CultureInfo.InvariantCulture) / 2;
+		// Half of what the upgrade charged: TowerManager prices type 10's upgrade from row 8.
+		string charged = type != 10 ? arrHeroes[type][currentSkin] : arrHeroes[8][0];
+		sellPrice += (int)float.Parse(CSVReader.getPriceHero(charged), CultureInfo.InvariantCulture) / 2;
 	}
 
 	public void DestroyThis () {

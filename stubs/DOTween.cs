@@ -3,12 +3,13 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static bool initialized;
-        public static void Init() { initialized = true; }
+        public static void Init() { }
     }
 }
 
 namespace DG.Tweening.Plugins.Options
 {
-    public struct NoOptions { }
+    // The scripts' using line needs only the namespace, which another assembly sees only when a
+    // type holds it: this internal marker does.
+    static class NamespaceMarker { }
 }

@@ -7,11 +7,7 @@ using UnityEngine;
 
 namespace SA.Foundation.Templates
 {
-    public class SA_Result
-    {
-        public bool IsSucceeded { get; private set; }
-        public SA_Result(bool succeeded) { IsSucceeded = succeeded; }
-    }
+    public class SA_Result { }
 }
 
 namespace SA.CrossPlatform.InApp
@@ -64,7 +60,7 @@ namespace SA.CrossPlatform.InApp
         public void Connect(Action<SA_Result> callback)
         {
             IsConnected = true;
-            callback(new SA_Result(true));
+            callback(new SA_Result());
         }
         public void SetTransactionObserver(UM_iTransactionObserver transactionObserver) { observer = transactionObserver; }
         public UM_iProduct GetProductById(string productId) { return null; }
@@ -82,7 +78,7 @@ namespace SA.CrossPlatform.InApp
         public void FinishTransaction(UM_iTransaction transaction) { }
         public void RestoreCompletedTransactions()
         {
-            if (observer != null) observer.OnRestoreTransactionsComplete(new SA_Result(true));
+            if (observer != null) observer.OnRestoreTransactionsComplete(new SA_Result());
         }
 
         /// <summary>For tests only: makes the next payments answer Purchased.</summary>

@@ -58,7 +58,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -105,9 +104,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public bool CompareTag(string value) { return gameObject.CompareTag(value); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
 
     /// <summary>No scale or rotation is applied to children: a child's world position is its
@@ -285,7 +281,11 @@ namespace UnityEngine
             }
         }
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
-        public static void Quit() { Engine.QuitRequested = true; Engine.Print("application quit"); }
+        public static void Quit()
+        {
+            Engine.Print("application quit");
+            Engine.Quit();
+        }
         public static void OpenURL(string url) { Engine.Print("open url: " + url); }
     }
 
@@ -405,7 +405,7 @@ namespace UnityEngine
     /// The engine's loop. A scene load destroys what is not kept and runs the scene's builder; Awake
     /// and OnEnable run when an object is (first) active, Start before its first Update, Update every
     /// frame, then due Invokes and coroutines in scaled time, then pending Destroys. Each frame is
-    /// 1/30 s times Time.timeScale, so runs repeat exactly.
+    /// 1/30 s times Time.timeScale, so runs repeat exactly. Quit sends OnApplicationQuit.
     /// </summary>
     public static class Engine
     {
@@ -427,8 +427,6 @@ namespace UnityEngine
 
         /// <summary>Where the stand-ins print what happens (scenes, audio, dialogs, URLs).</summary>
         public static Action<string> Output = Console.WriteLine;
-        /// <summary>Exceptions thrown by scripts; the loop reports them and goes on, as the engine does.</summary>
-        public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
         public static string Scene { get; private set; }
 
@@ -446,7 +444,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToList()) DestroyNow(g);
             objects.Clear(); routines.Clear(); invocations.Clear(); destroys.Clear(); loads.Clear();
-            Input.down.Clear(); Errors.Clear();
+            Input.down.Clear();
             pendingScene = null; QuitRequested = false; Scene = null;
             Time.timeScale = 1f; clock = 0f;
         }
@@ -526,6 +524,14 @@ namespace UnityEngine
             root.prefab = true;
             objects.Remove(root);
             foreach (Transform child in root.transform.children) MarkPrefab(child.gameObject);
+        }
+
+        /// <summary>The application closes: the live scripts get OnApplicationQuit, once.</summary>
+        public static void Quit()
+        {
+            if (QuitRequested) return;
+            QuitRequested = true;
+            foreach (MonoBehaviour b in Behaviours()) Call(b, "OnApplicationQuit");
         }
 
         internal static void RequestScene(string name) { pendingScene = name; }
@@ -781,7 +787,6 @@ namespace UnityEngine
         }
         static void Report(Exception e)
         {
-            Errors.Add(e);
             Print("exception: " + e.GetType().Name + ": " + e.Message);
         }
     }

@@ -43,7 +43,7 @@ static class Game
         SelectMapController.arrStarHard = new int[61];
         SelectMapController.levelUnlock = SelectMapController.levelUnlockHard = 0;
         SelectMapController.lastSelect = 0;
-        SelectMapController.levelSelected = 1; // as the map screen leaves it before a battle
+        SelectMapController.levelSelected = 0;
         SettingGame.typeOpenShop = 0;
         TowerManager._target = null;
         Engine.LoadScene("Loading");
@@ -51,6 +51,8 @@ static class Game
 
     public static void Load(string scene)
     {
+        // A battle loaded without the map plays level 1, as if the map had chosen it.
+        if (scene == "GamePlay" && SelectMapController.levelSelected == 0) SelectMapController.levelSelected = 1;
         Engine.LoadScene(scene);
         Engine.Frame();
     }

@@ -77,6 +77,15 @@ public class JobTests
         Assert.Equal(1, SaveLocalGame.Tutorials[14]);
         // The stored hard unlock was 0 when saved; the map raises it to 1 after saving.
         Assert.Equal(0, SelectMapController.levelUnlockHard);
+
+        Game.Load("SelectLevel");
+        Game.Tap("btnFirstPurchase");
+        Game.Tap("btnGetFirstPurchase");
+        Game.Run("key Escape");
+        Game.Run("yes");
+        Game.Restart();
+        Assert.Equal(21234, SaveLocalGame._goldGame);
+        Assert.True(SaveLocalGame.isPurCom);
     }
 
     [Fact]
@@ -118,7 +127,7 @@ public class JobTests
         Assert.Equal(17, SelectMapController.levelSelected);
         Assert.Equal("Level 17", Game.Text("txtNameMap"));
         Assert.Equal("The stone pass over the hills.", Game.Text("txtDesMap"));
-        Assert.Equal("Standand", Game.Text("txtTypeGame"));
+        Assert.Equal("Standard", Game.Text("txtTypeGame"));
         Assert.Equal("Traxex", Game.Text("txtNameHeroBand"));
         Assert.Equal("Medusa", Game.Text("txtNameHero"));
         Assert.True(Game.Active("heroIcon6"));
@@ -172,6 +181,19 @@ public class JobTests
         Assert.False(SelectMapController.isBoss);
         Assert.StartsWith("Endless ", Game.Text("txtNameMap"));
         Assert.Equal("Endless", Game.Text("txtTypeGame"));
+
+        // Each mode's battle plays the map its panel showed, with no level looked at first.
+        foreach (string mode in new[] { "btnEndless", "btnBoss" })
+        {
+            Game.Load("SelectLevel");
+            Game.Tap(mode);
+            string shown = Game.Text("txtNameMap");
+            Game.Tap("btnNext");
+            if (mode == "btnEndless") Game.Tap("hero1");
+            Game.Tap("btnPlay");
+            Assert.Equal("GamePlay", Engine.Scene);
+            Assert.Equal(shown, XMLReader.GetContentText(Game.Get<GamePlayManager>("GamePlayManager").map.textMap));
+        }
     }
 
     [Fact]
@@ -213,7 +235,8 @@ public class JobTests
         Assert.False(Game.Get<BoxCollider>("btnDraw").enabled);
         Game.Wait(30f);
         Assert.True(Game.Get<BoxCollider>("btnDraw").enabled);
-        int slot = (int)Math.Round((Game.Find("slotLight").transform.position.x + 275f) / 50f) + 1;
+        Vector3 light = Game.Find("slotLight").transform.position;
+        int slot = Array.FindIndex(Game.Get<SlotMachineController>("slotMachine").arrSlot, s => Vector3.Distance(s.position, light) < 1f) + 1;
         int[] gold = { 0, 0, 0, 2000, 0, 0, 10000, 0, 0, 5000, 0, 0, 20000 };
         int[] gems = { 0, 0, 1, 0, 0, 10, 0, 0, 5, 0, 0, 2, 0 };
         int[] hero = { -1, 5, -1, -1, 7, -1, -1, 6, -1, -1, 4, -1, -1 };
@@ -304,7 +327,7 @@ public class JobTests
     public void BattleBuildsBuysUpgradesSellsAndTargets()
     {
         Game.Start();
-        SelectMapController.arrSelectHeroes[1] = 1;
+        SelectMapController.arrSelectHeroes[12] = 1;
         Game.Load("GamePlay");
         Game.Tap("build1");
         Assert.True(TowerManager.isBuy);
@@ -312,23 +335,24 @@ public class JobTests
         Assert.True(Game.Get<MeshRenderer>("build1").enabled);
         Assert.Equal(Game.Find("build1").transform.position.x, Game.Find("buyLabel").transform.position.x);
         Game.Wait(0.1f);
-        Game.Tap("buyTower1(Clone)");
-        Assert.Equal(490, GamePlayManager.golds);
+        Game.Tap("buyTower12(Clone)");
+        Assert.Equal(400, GamePlayManager.golds);
         Game.Wait(0.1f);
-        Assert.Equal(-30f, Game.Find("tower1(Clone)").transform.position.y);
+        Assert.Equal(-32f, Game.Find("tower12(Clone)").transform.position.y);
 
-        Game.Tap("tower1(Clone)");
+        // Type 10's upgrade is priced from row 8; the sale refunds half of all that was spent.
+        Game.Tap("tower12(Clone)");
         var panel = Game.Get<UpgradePanel>("upgradePanel");
-        Assert.Equal(160f, panel.priceUpgrade);
+        Assert.Equal(180f, panel.priceUpgrade);
         Game.Tap("btnUpgradeTower");
-        Assert.Equal(330, GamePlayManager.golds);
-        Assert.Equal(1, Game.Get<Tower>("tower1(Clone)").currentSkin);
+        Assert.Equal(220, GamePlayManager.golds);
+        Assert.Equal(1, Game.Get<Tower>("tower12(Clone)").currentSkin);
         Game.Wait(0.3f);
-        Game.Tap("tower1(Clone)");
-        Assert.Equal(135f, panel.priceSell);
+        Game.Tap("tower12(Clone)");
+        Assert.Equal(190f, panel.priceSell);
         Game.Tap("btnSell");
-        Assert.Equal(465, GamePlayManager.golds);
-        Assert.False(Game.Exists("tower1(Clone)"));
+        Assert.Equal(410, GamePlayManager.golds);
+        Assert.False(Game.Exists("tower12(Clone)"));
 
         Game.Wait(0.3f);
         Game.Tap("prop1");
@@ -370,7 +394,7 @@ public class JobTests
         Assert.Equal("20", Game.Text("txtHealth"));
         Game.Get<GamePlayManager>("GamePlayManager").health = 1;
         Game.Run("send spawn1 SinhQuai");
-        Game.Wait(30f);
+        Game.Wait(35f);
         Assert.False(Game.Exists("monster_shishigui(Clone)"));
         Assert.Equal(0, Game.Get<GamePlayManager>("GamePlayManager").health);
         Assert.True(GamePlayManager.isGameOver);

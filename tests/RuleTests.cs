@@ -47,6 +47,16 @@ public class RuleTests
         enemy.backEnemy(0.5f);
         Game.Wait(0.5f);
         Assert.InRange(x - enemy.transform.position.x, 90f, 101f);
+        // Seven seconds in, the enemy walks back at its own speed for two seconds.
+        Game.Wait(1.6f);
+        x = enemy.transform.position.x;
+        Game.Wait(1f);
+        Assert.InRange(x - enemy.transform.position.x, 38f, 41f);
+        // Once the game is lost, enemies stop.
+        GamePlayManager.isGameOver = true;
+        x = enemy.transform.position.x;
+        Game.Wait(1f);
+        Assert.Equal(x, enemy.transform.position.x);
     }
 
     [Fact]
