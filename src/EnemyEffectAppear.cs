@@ -92,9 +92,7 @@ public class EnemyEffectAppear : MonoBehaviour {
                 GameObject enemy3 = Instantiate(enemies[3], transform.position, enemies[3].transform.rotation);
                 enemy3.GetComponent<Enemy>().ID = ID;
                 enemy3.GetComponent<Enemy>().posMove = posMove;
-                // boss_shitouren is flagged as not a boss, so it counts toward countMonsters and
-                // not coutBoss.
-                enemy3.GetComponent<Enemy>().isBoss = false;
+                enemy3.GetComponent<Enemy>().isBoss = true;
                 GamePlayManager.arrEnemies.Add(enemy3);
                 break;
             case "monster_xiaoshu":

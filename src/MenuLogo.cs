@@ -1,10 +1,9 @@
 using UnityEngine;
 using Spine;
 public class MenuLogo : MonoBehaviour {
-    void Start()
+    void OnEnable()
     {
-        // This handler is removed in OnDisable, but it is only added in Start, so re-enabling does
-        // not add it again.
+        // Added on each enable, as OnDisable removes it.
         GetComponent<SkeletonAnimation>().state.Complete += CompleteSkill;
     }
     void OnDisable()

@@ -218,7 +218,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[3].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[3],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -13,towers[3].transform.position.z + (posBuy.transform.position.y -30)/250),towers[3].transform.rotation);
+			GameObject towerClone = (GameObject) Instantiate(towers[3],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -13,towers[3].transform.position.z + (posBuy.transform.position.y -13)/250),towers[3].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
             
 
@@ -230,7 +230,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[4].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[4],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[4].transform.position.z + (posBuy.transform.position.y -20)/250),towers[4].transform.rotation);
+			GameObject towerClone = (GameObject) Instantiate(towers[4],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[4].transform.position.z + (posBuy.transform.position.y -30)/250),towers[4].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}

@@ -32,8 +32,9 @@ public class XMLReader : MonoBehaviour
         {
             inStream = new XMLInStream(txtLanguage.text);
         }
-        // entries is static and never cleared, so each Awake appends another full set.
+        // entries is static, so a second load of this scene starts it afresh.
         DontDestroyOnLoad(gameObject);
+        entries.Clear();
         inStream.List("text", delegate (XMLInStream entryStream)
             {
                 string mText = string.Empty;

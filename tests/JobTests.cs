@@ -44,6 +44,8 @@ public class JobTests
             Game.Start();
             Assert.Equal("Level 1", XMLReader.GetContentText("map_name_1"));
             Assert.Equal(20, SaveLocalGame.arrContentMission.Count);
+            Engine.LoadScene("Loading");
+            Assert.Equal(20, SaveLocalGame.arrContentMission.Count);
             Environment.SetEnvironmentVariable("LANG", "vi_VN.UTF-8");
             Game.Restart();
             Assert.Equal("Màn 1", XMLReader.GetContentText("map_name_1"));
