@@ -30,7 +30,6 @@ static class Game
         Engine.Reset();
         Printed.Clear();
         Engine.Output = Printed.Add;
-        XMLReader.entries.Clear();
         SaveLocalGame._goldGame = SaveLocalGame._gemGame = 0;
         SaveLocalGame.arrTowerLevel = new int[11];
         SaveLocalGame.arrStarEasy = new int[60];
