@@ -29,7 +29,7 @@ public class BaseTutorial {
     public bool IsComplete { 
         get {
             // Only a stored 1 counts as complete; any other value is treated as not done.
-            return (SaveLocalGame.Tutorials[m_index] == 1) ? true : false;
+            return SaveLocalGame.Tutorials[m_index] == 1;
         }
     }
 
@@ -80,23 +80,23 @@ public class BaseTutorial {
         m_manager.tk2DUICamera = Camera.main.GetComponent<tk2dUICamera>();
         // Input is limited to the "Tutorial" layer, so only the overlay's mask can be clicked
         // while a step is up.
-        m_manager.tk2DUICamera.AssignRaycastLayerMask(LayerMask.GetMask(new string[] { "Tutorial" }));
+        m_manager.tk2DUICamera.AssignRaycastLayerMask(LayerMask.GetMask("Tutorial"));
         GameObject objToSpawn = null;
         GameObject objGame = null;
         // The index picks the prefab and its z depth. Only indices 0 to 14 are handled here.
         if (m_index == 0 || m_index == 1 || m_index == 2 || m_index == 3 || m_index == 9 || m_index == 12 || m_index == 13 || m_index == 14) {
             objToSpawn = (GameObject)Resources.Load("UITutorial3D");
-            objGame = UnityEngine.Object.Instantiate(objToSpawn) as GameObject;
+            objGame = UnityEngine.Object.Instantiate(objToSpawn);
             objGame.transform.position = new Vector3(0, 0, -400);
         }
         else if (m_index == 4 || m_index == 5 || m_index == 6 || m_index == 7 || m_index == 8) {
             objToSpawn = (GameObject)Resources.Load("UITutorial2D");
-            objGame = UnityEngine.Object.Instantiate(objToSpawn) as GameObject;
+            objGame = UnityEngine.Object.Instantiate(objToSpawn);
             objGame.transform.position = new Vector3(0, 0, -100);
         }
         else if (m_index == 10 || m_index == 11) {
             objToSpawn = (GameObject)Resources.Load("UITutorial2D");
-            objGame = UnityEngine.Object.Instantiate(objToSpawn) as GameObject;
+            objGame = UnityEngine.Object.Instantiate(objToSpawn);
             objGame.transform.position = new Vector3(0, 0, -9);
         }
         m_TutorialUI = objGame.GetComponent<TutorialUI>();

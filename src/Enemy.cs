@@ -35,7 +35,7 @@ public class Enemy : MonoBehaviour
     {
         // Stats are read from the CSV by ID here, so the mode multipliers below scale the CSV
         // values and not the inspector values.
-        CSVReader.getMonter(ID.ToString(), this);
+        CSVReader.getMonter(ID, this);
         // Needs at least two waypoints. The first leg decides the starting facing, and isRight
         // must match the skeleton flip because later turns only flip when isRight disagrees.
         if (posMove[0].position.x > posMove[1].position.x)
@@ -111,7 +111,7 @@ public class Enemy : MonoBehaviour
                 health.ClipRect = new Rect(1 - mHp / healthMax, 0, 1, 1);
                 // The index only advances while it is not yet on the last waypoint, so posMove[i]
                 // never goes past the end of the list.
-                if (Vector2.Distance(transform.position, posMove[i].position) < 2f && i < posMove.ToArray().Length - 1)
+                if (Vector2.Distance(transform.position, posMove[i].position) < 2f && i < posMove.Count - 1)
                 {
                     i++;
                     // Facing only changes when the horizontal step is over 10 units, so mostly
@@ -151,7 +151,7 @@ public class Enemy : MonoBehaviour
                     {
                         // On looping maps, once the enemy sits exactly on the last point it starts
                         // the route again from index 0.
-                        if (Vector2.Distance(transform.position, posMove[posMove.ToArray().Length - 1].position) < 0.001f)
+                        if (Vector2.Distance(transform.position, posMove[posMove.Count - 1].position) < 0.001f)
                         {
                             i = 0;
                         }

@@ -174,7 +174,7 @@ public class EnemyEffectAppear : MonoBehaviour {
     void Update () {
         // Advances only once the marker has reached the waypoint almost exactly, and never past
         // the last one.
-        if (Vector3.Distance(transform.position, posMove[i].position) < .001f && i < posMove.ToArray().Length - 1)
+        if (Vector3.Distance(transform.position, posMove[i].position) < .001f && i < posMove.Count - 1)
         {
             i++;
 

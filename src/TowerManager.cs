@@ -176,7 +176,7 @@ public class TowerManager : MonoBehaviour {
 		if(towers[0].GetComponent<Tower>().firstPrice <= GamePlayManager.golds)
 		{
 			AudioController.Play("HeroBuild");
-			GameObject towerClone = (GameObject) Instantiate(towers[0], new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -20,towers[0].transform.position.z + (posBuy.transform.position.y -20)/250),towers[0].transform.rotation);
+			GameObject towerClone = Instantiate(towers[0], new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -20,towers[0].transform.position.z + (posBuy.transform.position.y -20)/250),towers[0].transform.rotation);
 			GamePlayManager.golds -= towers[0].GetComponent<Tower>().firstPrice;
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 
@@ -197,7 +197,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[1].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[1],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[1].transform.position.z + (posBuy.transform.position.y -30)/250),towers[1].transform.rotation);
+			Instantiate(towers[1],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[1].transform.position.z + (posBuy.transform.position.y -30)/250),towers[1].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 		
@@ -208,7 +208,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[2].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[2],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[2].transform.position.z + (posBuy.transform.position.y -30)/250),towers[2].transform.rotation);
+			Instantiate(towers[2],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[2].transform.position.z + (posBuy.transform.position.y -30)/250),towers[2].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}
@@ -218,7 +218,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[3].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[3],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -13,towers[3].transform.position.z + (posBuy.transform.position.y -13)/250),towers[3].transform.rotation);
+			Instantiate(towers[3],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -13,towers[3].transform.position.z + (posBuy.transform.position.y -13)/250),towers[3].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
             
 
@@ -230,7 +230,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[4].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[4],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[4].transform.position.z + (posBuy.transform.position.y -30)/250),towers[4].transform.rotation);
+			Instantiate(towers[4],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[4].transform.position.z + (posBuy.transform.position.y -30)/250),towers[4].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}
@@ -240,7 +240,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[5].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[5],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -2,towers[5].transform.position.z + (posBuy.transform.position.y -2)/250),towers[5].transform.rotation);
+			Instantiate(towers[5],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -2,towers[5].transform.position.z + (posBuy.transform.position.y -2)/250),towers[5].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 
 		}
@@ -252,7 +252,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[6].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[6],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -32,towers[6].transform.position.z + (posBuy.transform.position.y -32)/250),towers[6].transform.rotation);
+			Instantiate(towers[6],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -32,towers[6].transform.position.z + (posBuy.transform.position.y -32)/250),towers[6].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}
@@ -262,7 +262,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[7].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[7],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[7].transform.position.z + (posBuy.transform.position.y -30)/250),towers[7].transform.rotation);
+			Instantiate(towers[7],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -30,towers[7].transform.position.z + (posBuy.transform.position.y -30)/250),towers[7].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}
@@ -272,7 +272,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[8].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[8],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -22,towers[8].transform.position.z + (posBuy.transform.position.y -22)/250),towers[8].transform.rotation);
+			Instantiate(towers[8],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -22,towers[8].transform.position.z + (posBuy.transform.position.y -22)/250),towers[8].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}
 	}
@@ -282,7 +282,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -=towers[9].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[9],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -22,towers[9].transform.position.z + (posBuy.transform.position.y -22)/250),towers[9].transform.rotation);
+			Instantiate(towers[9],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y -22,towers[9].transform.position.z + (posBuy.transform.position.y -22)/250),towers[9].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
 		}		
 	}
@@ -292,7 +292,7 @@ public class TowerManager : MonoBehaviour {
 		{
 			AudioController.Play("HeroBuild");
 			GamePlayManager.golds -= towers[10].GetComponent<Tower>().firstPrice;
-			GameObject towerClone = (GameObject) Instantiate(towers[10],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y-22,towers[10].transform.position.z + (posBuy.transform.position.y -22)/250),towers[10].transform.rotation);
+			Instantiate(towers[10],new Vector3(posBuy.transform.position.x,posBuy.transform.position.y-22,towers[10].transform.position.z + (posBuy.transform.position.y -22)/250),towers[10].transform.rotation);
 			buyLabel.transform.position = new Vector3(-1800,0,1);
         }
     }

@@ -203,25 +203,25 @@ public class UpgradeManager : MonoBehaviour {
 			clipUpgrade[0].ClipRect = new Rect(-1f, 0, 1, 1);
 			clipUpgrade[1].ClipRect = new Rect(-1f, 0, 1, 1);
 			clipUpgrade[2].ClipRect = new Rect(-1f, 0, 1, 1);
-			txtUpgrade[0].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.AtkPerLevel) + ")";
-			txtUpgrade[1].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.SkillPerLevel) + ")";
-			txtUpgrade[2].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.RangePerLevel) + ")";
+			txtUpgrade[0].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.AtkPerLevel) + ")";
+			txtUpgrade[1].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.SkillPerLevel) + ")";
+			txtUpgrade[2].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.RangePerLevel) + ")";
 		}
 		else {
-			txtCurent[0].text = (localTower.atkPower + Mathf.RoundToInt(((float)curVal) * localTower.AtkPerLevel)) + string.Empty;
-			txtCurent[1].text = (localTower.normalAtk + Mathf.RoundToInt(((float)curVal) * localTower.SkillPerLevel)) + string.Empty;
-			txtCurent[2].text = (localTower.atkRange + Mathf.RoundToInt(((float)curVal) * localTower.RangePerLevel)) + string.Empty;
+			txtCurent[0].text = (localTower.atkPower + Mathf.RoundToInt(curVal * localTower.AtkPerLevel)) + string.Empty;
+			txtCurent[1].text = (localTower.normalAtk + Mathf.RoundToInt(curVal * localTower.SkillPerLevel)) + string.Empty;
+			txtCurent[2].text = (localTower.atkRange + Mathf.RoundToInt(curVal * localTower.RangePerLevel)) + string.Empty;
 			
 			// The bar shifts left by the missing fraction: x = -1 + value/1000. An attack of 400
 			// gives -0.6, which fills 40% of the bar. Range is scaled against 500 instead.
-			clipUpgrade[0].ClipRect = new Rect(-1f + ((float)(localTower.atkPower + Mathf.RoundToInt(((float)curVal) * localTower.AtkPerLevel)) / 1000f), 0, 1, 1);
-			clipUpgrade[1].ClipRect = new Rect(-1f + ((float)(localTower.normalAtk + Mathf.RoundToInt(((float)curVal) * localTower.SkillPerLevel)) / 1000f), 0, 1, 1);
-			clipUpgrade[2].ClipRect = new Rect(-1f + ((float)(localTower.atkRange + Mathf.RoundToInt(((float)curVal) * localTower.RangePerLevel)) / 500f), 0, 1, 1);
+			clipUpgrade[0].ClipRect = new Rect(-1f + (localTower.atkPower + Mathf.RoundToInt(curVal * localTower.AtkPerLevel)) / 1000f, 0, 1, 1);
+			clipUpgrade[1].ClipRect = new Rect(-1f + (localTower.normalAtk + Mathf.RoundToInt(curVal * localTower.SkillPerLevel)) / 1000f, 0, 1, 1);
+			clipUpgrade[2].ClipRect = new Rect(-1f + (localTower.atkRange + Mathf.RoundToInt(curVal * localTower.RangePerLevel)) / 500f, 0, 1, 1);
 			// This previews the bonus after the next level, (curVal+1) times the per-level gain,
 			// rounded. Two upgrades at 12.5 per level give "+38".
-			txtUpgrade[0].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.AtkPerLevel) + ")";
-			txtUpgrade[1].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.SkillPerLevel) + ")";
-			txtUpgrade[2].text = "(+" + Mathf.RoundToInt(((float)(curVal + 1)) * localTower.RangePerLevel) + ")";
+			txtUpgrade[0].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.AtkPerLevel) + ")";
+			txtUpgrade[1].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.SkillPerLevel) + ")";
+			txtUpgrade[2].text = "(+" + Mathf.RoundToInt((curVal + 1) * localTower.RangePerLevel) + ")";
 		}
 
 		// The max-purchase button is hidden once the saved level passes 5.
