@@ -88,7 +88,7 @@ public class Enemy : MonoBehaviour
     bool isSlow;
     bool isStun;
     bool isBurn;
-    int i = 1;
+    int waypointIndex = 1;
     GamePlayManager manager;
     float healthMax;
     public tk2dClippedSprite health;
@@ -109,14 +109,14 @@ public class Enemy : MonoBehaviour
                 // Clips the bar from the left by the fraction of hp lost. At 25 of 100 hp the rect
                 // starts at 0.75.
                 health.ClipRect = new Rect(1 - mHp / healthMax, 0, 1, 1);
-                // The index only advances while it is not yet on the last waypoint, so posMove[i]
-                // never goes past the end of the list.
-                if (Vector2.Distance(transform.position, posMove[i].position) < 2f && i < posMove.Count - 1)
+                // The index only advances while it is not yet on the last waypoint, so
+                // posMove[waypointIndex] never goes past the end of the list.
+                if (Vector2.Distance(transform.position, posMove[waypointIndex].position) < 2f && waypointIndex < posMove.Count - 1)
                 {
-                    i++;
+                    waypointIndex++;
                     // Facing only changes when the horizontal step is over 10 units, so mostly
                     // vertical legs keep the current facing.
-                    if (posMove[i].position.x - posMove[i - 1].position.x > 10f)
+                    if (posMove[waypointIndex].position.x - posMove[waypointIndex - 1].position.x > 10f)
                     {
                         if (!isRight)
                         {
@@ -124,7 +124,7 @@ public class Enemy : MonoBehaviour
                             isRight = true;
                         }
                     }
-                    else if (posMove[i - 1].position.x - posMove[i].position.x > 10f)
+                    else if (posMove[waypointIndex - 1].position.x - posMove[waypointIndex].position.x > 10f)
                     {
                         if (isRight)
                         {
@@ -137,7 +137,7 @@ public class Enemy : MonoBehaviour
                 {
                     // This branch is reached at the last waypoint, or while still far from the
                     // current one. The distance check limits leaking to the final point.
-                    if (Vector2.Distance(transform.position, posMove[i].position) < 2f && (manager.map.Type == "0" || SelectMapController.isEndless))
+                    if (Vector2.Distance(transform.position, posMove[waypointIndex].position) < 2f && (manager.map.Type == "0" || SelectMapController.isEndless))
                     {
                         // Removed from the shared list before Destroy so other code does not keep
                         // a reference to a dead object. Destroy takes effect at the end of the
@@ -153,7 +153,7 @@ public class Enemy : MonoBehaviour
                         // the route again from index 0.
                         if (Vector2.Distance(transform.position, posMove[posMove.Count - 1].position) < 0.001f)
                         {
-                            i = 0;
+                            waypointIndex = 0;
                         }
                     }
                 }
@@ -163,13 +163,13 @@ public class Enemy : MonoBehaviour
                 {
                     if (isSlow && !isStun)
                     {
-                        Vector2 targetPosition = new Vector2(posMove[i].transform.position.x, posMove[i].transform.position.y);
+                        Vector2 targetPosition = new Vector2(posMove[waypointIndex].transform.position.x, posMove[waypointIndex].transform.position.y);
                         gameObject.transform.position = Vector2.MoveTowards(gameObject.transform.position, targetPosition, Time.deltaTime * mSpeed / 2);
                     }
                     else
                         if (!isStun)
                     {
-                        Vector2 targetPosition = new Vector2(posMove[i].transform.position.x, posMove[i].transform.position.y);
+                        Vector2 targetPosition = new Vector2(posMove[waypointIndex].transform.position.x, posMove[waypointIndex].transform.position.y);
                         gameObject.transform.position = Vector2.MoveTowards(gameObject.transform.position, targetPosition, Time.deltaTime * mSpeed);
                     }
                 }
@@ -178,18 +178,18 @@ public class Enemy : MonoBehaviour
                 {
                     // Both push-back modes move toward the previous waypoint. At index 0 there is
                     // none, so the enemy stays where it is.
-                    if (i > 0)
+                    if (waypointIndex > 0)
                     {
-                        Vector2 targetPosition = new Vector2(posMove[i - 1].transform.position.x, posMove[i - 1].transform.position.y);
+                        Vector2 targetPosition = new Vector2(posMove[waypointIndex - 1].transform.position.x, posMove[waypointIndex - 1].transform.position.y);
                         gameObject.transform.position = Vector2.MoveTowards(gameObject.transform.position, targetPosition, Time.deltaTime * mSpeed * 5);
                     }
                 }
                 else
                             if (isBackTinyVer)
                 {
-                    if (i > 0)
+                    if (waypointIndex > 0)
                     {
-                        Vector2 targetPosition = new Vector2(posMove[i - 1].transform.position.x, posMove[i - 1].transform.position.y);
+                        Vector2 targetPosition = new Vector2(posMove[waypointIndex - 1].transform.position.x, posMove[waypointIndex - 1].transform.position.y);
                         gameObject.transform.position = Vector2.MoveTowards(gameObject.transform.position, targetPosition, Time.deltaTime * mSpeed);
                     }
                 }

@@ -8,7 +8,7 @@ using UnityEngine;
 public class EnemyEffectAppear : MonoBehaviour {
     public GameObject[] enemies;
     public string ID;
-    private int i = 0;
+    private int waypointIndex = 0;
     private string action;
     public float path;
     List<Transform> posMove = new List<Transform>();
@@ -174,23 +174,23 @@ public class EnemyEffectAppear : MonoBehaviour {
     void Update () {
         // Advances only once the marker has reached the waypoint almost exactly, and never past
         // the last one.
-        if (Vector3.Distance(transform.position, posMove[i].position) < .001f && i < posMove.Count - 1)
+        if (Vector3.Distance(transform.position, posMove[waypointIndex].position) < .001f && waypointIndex < posMove.Count - 1)
         {
-            i++;
+            waypointIndex++;
 
-            if (posMove[i].position.x - posMove[i - 1].position.x > 10f)
+            if (posMove[waypointIndex].position.x - posMove[waypointIndex - 1].position.x > 10f)
             {
                 // The scale is rebuilt from its own components, so the marker's facing stays the
                 // same on either turn.
                 gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
             }
-            else if (posMove[i - 1].position.x - posMove[i].position.x > 10f)
+            else if (posMove[waypointIndex - 1].position.x - posMove[waypointIndex].position.x > 10f)
             {
                 gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
             }
         }
         // The marker moves at a fixed 100 units per second, independent of any enemy speed, and
         // stops when it reaches the last waypoint.
-        gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, posMove[i].transform.position, Time.deltaTime * 100f);
+        gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, posMove[waypointIndex].transform.position, Time.deltaTime * 100f);
     }
 }

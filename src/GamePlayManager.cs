@@ -43,9 +43,9 @@ public class GamePlayManager : MonoBehaviour {
 		string levelSelect = SelectMapController.levelSelected < 10 ? "0" + SelectMapController.levelSelected : "" + SelectMapController.levelSelected;
 		string id = "10" + levelSelect + "01";
 		if (SelectMapController.isBoss)
-			id = bossMaps[SelectMapController.isBossType];
+			id = bossMaps[SelectMapController.bossType];
 		else if (SelectMapController.isEndless)
-			id = endlessMaps[SelectMapController.isEndlessType];
+			id = endlessMaps[SelectMapController.endlessType];
 		map = new MapLevel();
 		CSVReader.getInforMap(id, map);
 	}

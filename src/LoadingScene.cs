@@ -33,10 +33,10 @@ public class LoadingScene : MonoBehaviour {
         {
             // Unity's progress stops at 0.9 until activation is allowed, so 0.1 is added to let
             // the bar reach its end.
-            float num = async.progress + 0.1f;
+            float progress = async.progress + 0.1f;
             // The clip x moves from -1 toward 0, easing a share of the gap each frame.
-            float b = Mathf.Lerp(_bar.ClipRect.x, num - 1f, Time.deltaTime * 2f);
-            _bar.ClipRect = new Rect(b, 0f, 1f, 1f);
+            float clipX = Mathf.Lerp(_bar.ClipRect.x, progress - 1f, Time.deltaTime * 2f);
+            _bar.ClipRect = new Rect(clipX, 0f, 1f, 1f);
 
             if (async.progress >= 0.90f)
             {

@@ -16,8 +16,8 @@ public class SelectMapController : MonoBehaviour {
 	public static bool isEndless = false;
 	public static bool isBoss = false;
 
-	public static int isBossType;
-	public static int isEndlessType;
+	public static int bossType;
+	public static int endlessType;
 
 	public GameObject SlotMachine;
 	public GameObject GiftPopUp;
@@ -290,9 +290,9 @@ public class SelectMapController : MonoBehaviour {
 			AudioController.Play("ButtonCommon");
 			btnQuestion.SetActive(true);
 			// Range is max-exclusive: types 0..5, one per case below.
-			isBossType = UnityEngine.Random.Range (0, 6);
+			bossType = UnityEngine.Random.Range (0, 6);
 			MapLevel mapLevel = new MapLevel ();
-			switch (isBossType) {
+			switch (bossType) {
 			case 0:
 				CSVReader.getInforMap ("400101", mapLevel);
 				break;
@@ -346,9 +346,9 @@ public class SelectMapController : MonoBehaviour {
 			AudioController.Play ("ButtonCommon");
 			btnQuestion.SetActive (true);
 			// Types 0..3; cases 1 and 2 load the same map id, so that map comes up twice as often.
-			isEndlessType = UnityEngine.Random.Range (0, 4);
+			endlessType = UnityEngine.Random.Range (0, 4);
 			MapLevel mapLevel = new MapLevel ();
-			switch (isEndlessType) {
+			switch (endlessType) {
 			case 0:
 				CSVReader.getInforMap ("200101", mapLevel);
 				break;

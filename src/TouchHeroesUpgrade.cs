@@ -32,10 +32,10 @@ public class TouchHeroesUpgrade : MonoBehaviour {
 	public void ChangeSkin()
 	{
 		AudioController.Play("ButtonTouchOn");
-		var num = UnityEngine.Random.Range(0, arrNameAnim[index].Length);
+		var animIndex = UnityEngine.Random.Range(0, arrNameAnim[index].Length);
 		for (int i = 0; i < arrNameAnim[index].Length; i++) {
 			GetComponent<SkeletonAnimation>().skeleton.SetToSetupPose();
-			GetComponent<SkeletonAnimation>().state.SetAnimation(0, arrNameAnim[index][num], true);
+			GetComponent<SkeletonAnimation>().state.SetAnimation(0, arrNameAnim[index][animIndex], true);
 		}
 	}
 

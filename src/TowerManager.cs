@@ -51,13 +51,13 @@ public class TowerManager : MonoBehaviour {
     }
 	void OnEnable()
 	{
-		EasyTouch.On_SimpleTap += OnTouchStart;
+		EasyTouch.On_SimpleTap += OnSimpleTap;
 	}
 	void OnDisable()
 	{
-		EasyTouch.On_SimpleTap -= OnTouchStart;
+		EasyTouch.On_SimpleTap -= OnSimpleTap;
 	}
-	private void OnTouchStart(Gesture gesture){
+	private void OnSimpleTap(Gesture gesture){
 		// Props and enemies can only be targeted while neither menu is open.
 		if(gesture.pickedObject!=null&&gesture.pickedObject.CompareTag("Props")&&!m_UpgradePanelIsEnabled&&!isBuy)
 		{
