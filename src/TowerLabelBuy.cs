@@ -30,8 +30,8 @@ public class TowerLabelBuy : MonoBehaviour {
 		// arrLocalTower needs at least as many slots as heroes are selected.
 		for(int i=0; i<listArrSelect.Count;i++)
 		{
-			GameObject a = Instantiate(arrSelectTower[listArrSelect[i]], arrLocalTower[i].transform.position, arrLocalTower[i].transform.rotation);
-			a.transform.parent = gameObject.transform;
+			GameObject buyButton = Instantiate(arrSelectTower[listArrSelect[i]], arrLocalTower[i].transform.position, arrLocalTower[i].transform.rotation);
+			buyButton.transform.parent = gameObject.transform;
 		}
 		switch(type)
 		{
